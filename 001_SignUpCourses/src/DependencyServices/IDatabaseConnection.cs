@@ -1,0 +1,9 @@
+namespace SignUpCourses.DependencyServices
+{
+  using SQLite;
+
+  public interface IDatabaseConnection
+  {
+    SQLiteConnection GetDBConnection();
+  }
+}

@@ -1,0 +1,7 @@
+namespace SignUpCourses.DependencyServices
+{
+  public interface IFileHelper
+  {
+    string GetLocalFilePath(string fileName);
+  }
+}

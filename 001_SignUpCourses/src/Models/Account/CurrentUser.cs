@@ -1,0 +1,36 @@
+using SignUpCourses.LocalDB.Repositories;
+
+namespace SignUpCourses.Models.Account
+{
+    /// <summary>
+    /// Access to the signed-in user, backed by the local database.
+    /// </summary>
+    public class CurrentUser
+    {
+        private static AccountInfoModel _Current;
+
+        public static AccountInfoModel Current
+        {
+            get
+            {
+                AccountRepository repo = new AccountRepository();
+
+                // Each read queries the database, so the static field only mirrors the last value
+                // read or written.
+                _Current = repo.GetFirstOrDefault();
+                return _Current;
+            }
+            set
+            {
+                AccountRepository repo = new AccountRepository();
+
+                // The async write is not awaited, so a read right after a set may still see the
+                // old row.
+                repo.editDataAsync(value);
+
+                _Current = value;
+            }
+        }
+
+    }
+}

@@ -1,0 +1,25 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using GalaSoft.MvvmLight;
+using Acr.UserDialogs;
+using SignUpCourses.ViewModel.Courses;
+using DLToolkit.Forms.Controls;
+using SignUpCourses.UI.Controls;
+
+namespace SignUpCourses.Views.Courses
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PocketPage : BasePage
+    {
+        public PocketPage()
+        {
+            InitializeComponent();
+
+            Title = "Pocket";
+
+            // The XAML bindings (Pocket, IsRefreshing, RefreshCommand, SelectedItem) resolve here,
+            // but Remove uses static RemovePocket.
+            BindingContext = new PocketViewModel();
+        }
+    }
+}
