@@ -3,12 +3,8 @@ using System;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
-using Android.Views;
-using Android.Widget;
 using Android.OS;
 using Android.Gms.Common;
-using Android.Net;
-using Android.Net.Wifi;
 using Newtonsoft.Json;
 using Android.Util;
 using Newtonsoft.Json.Linq;
@@ -20,7 +16,7 @@ namespace SignUpCourses.Droid
     /// Rotation does not recreate the activity, so OnCreate and its subscriptions do not run again
     /// on rotate.
     /// </summary>
-    [Activity(Label = "SignUp", Icon = "@drawable/ic_launcher", Theme = "@style/MainTheme", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
+    [Activity(Label = "SignUp", MainLauncher = true, Icon = "@drawable/ic_launcher", Theme = "@style/MainTheme", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
     public class MainActivity : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
     {
         protected override void OnCreate(Bundle bundle)

@@ -1,4 +1,3 @@
-using SignUpCourses.Const;
 using SignUpCourses.Models.Categories;
 using SignUpCourses.Services;
 using System.Collections.Generic;

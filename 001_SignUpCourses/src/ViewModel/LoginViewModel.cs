@@ -2,7 +2,6 @@ using System;
 using GalaSoft.MvvmLight;
 using Xamarin.Forms;
 using SignUpCourses.Models.Account;
-using SignUpCourses.Service;
 using Plugin.Connectivity;
 using SignUpCourses.LocalDB.Repositories;
 using SignUpCourses.ServiceManager;

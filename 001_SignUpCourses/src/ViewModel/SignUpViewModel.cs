@@ -2,7 +2,6 @@ using System;
 using GalaSoft.MvvmLight;
 using Xamarin.Forms;
 using SignUpCourses.Models.Account;
-using SignUpCourses.Service;
 using System.Collections.ObjectModel;
 using Plugin.Connectivity;
 using SignUpCourses.Views.MenuItems;

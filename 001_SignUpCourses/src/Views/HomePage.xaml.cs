@@ -1,4 +1,3 @@
-using SignUpCourses.Helper;
 using SignUpCourses.Models;
 using SignUpCourses.Models.Courses;
 using SignUpCourses.Views.Courses;

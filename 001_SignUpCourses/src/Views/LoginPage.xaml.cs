@@ -8,7 +8,6 @@ using System.Net.Http;
 using SignUpCourses.Helpers.RestClient;
 using SignUpCourses.Models.Account;
 using Newtonsoft.Json;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Device = Xamarin.Forms.Device;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
@@ -67,7 +66,8 @@ namespace SignUpCourses.Views
         async Task GetFacebookProfileAsync(string accessToken)
         {
             var requestUrl =
-                "https://graph.facebook.com/v2.9/me/?fields=name,picture,age_range,email,gender,first_name,last_name&scope=email&access_token="
+                (Environment.GetEnvironmentVariable("SIGNUPCOURSES_FACEBOOK_GRAPH_URL") ?? "https://graph.facebook.com/")
+                + "v2.9/me/?fields=name,picture,age_range,email,gender,first_name,last_name&scope=email&access_token="
                 + accessToken;
             var client = RestClientHelper.GetClient();
             var response = await client.GetStringAsync(requestUrl);

@@ -10,7 +10,7 @@ namespace SignUpCourses.Helpers.RestClient
     {
       get
       {
-        return "http://signup.coursesapi.example:99/API/";
+        return Environment.GetEnvironmentVariable("SIGNUPCOURSES_API_URL") ?? "http://signup.coursesapi.example:99/API/";
       }
     }
 

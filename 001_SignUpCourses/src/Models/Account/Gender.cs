@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using SignUpCourses.Const;
 
 namespace SignUpCourses.Models.Account
 {

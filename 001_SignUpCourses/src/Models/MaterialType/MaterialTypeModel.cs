@@ -1,4 +1,3 @@
-using SignUpCourses.Const;
 
 namespace SignUpCourses.Models.MaterialType
 {

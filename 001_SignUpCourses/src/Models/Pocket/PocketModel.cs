@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using SignUpCourses.Const;
 using System;
 
 namespace SignUpCourses.Models.Pocket

@@ -6,7 +6,6 @@ using SignUpCourses.Views.MenuItems;
 using SignUpCourses.Models.Categories;
 using System.Threading.Tasks;
 using SignUpCourses.Models.MaterialType;
-using SignUpCourses.Models.MaterialTypeCategory;
 using SignUpCourses.Models.Courses;
 using SignUpCourses.ServiceManager;
 using System;

@@ -2,8 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 using SignUpCourses.ViewModel.Courses;
-using SignUpCourses.WebApi.Models;
-using SignUpCourses.UI.Router;
 using SignUpCourses.UI.Controls;
 
 namespace SignUpCourses.Views.Courses

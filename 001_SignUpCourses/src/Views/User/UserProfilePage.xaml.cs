@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using SignUpCourses.Models;
-using SignUpCourses.Assets;
 using SignUpCourses.ViewModel.User;
 
 namespace SignUpCourses.Views.User
