@@ -72,6 +72,7 @@ api.MapPost("/Account/UpdateGCMToken", (UpdateGCM model) => Results.Json(store.L
         return "User not found.";
     account.GCMToken = model.GCMToken;
     account.GCM_Instance_Id = model.GCM_Instance_Id;
+    app.Logger.LogInformation("GCM token of user {User_ID}: {GCMToken}", model.User_ID, model.GCMToken);
     return Success;
 })));
 

@@ -33,7 +33,7 @@ namespace SignUpCourses.ViewModel
         public Gender SelectedGenderItem
         {
             get { return _SelectedGenderItem; }
-            set { _SelectedGenderItem = value; RaisePropertyChanged(() => SelectedGenderItem); }
+            set { _SelectedGenderItem = value; RaisePropertyChanged(() => SelectedGenderItem); RaisePropertyChanged(() => IsSignUpEnabled); }
         }
 
         private string _MobileNumber;

@@ -84,16 +84,13 @@ namespace SignUpCourses.ViewModel.Courses
                 });
             }
         }
-        public static Command RemovePocket
+        public Command RemovePocket
         {
             get
             {
                 return new Command((item) =>
                 {
-                    // The new instance's constructor also starts LoadPocket when connected, and
-                    // the list reloaded after removal is stored on this new instance.
-                    PocketViewModel pvm = new PocketViewModel();
-                    pvm.RemoveFromPocket(pvm, item);
+                    RemoveFromPocket(this, item);
                 });
             }
         }

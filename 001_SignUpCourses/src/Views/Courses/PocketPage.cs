@@ -17,8 +17,8 @@ namespace SignUpCourses.Views.Courses
 
             Title = "Pocket";
 
-            // The XAML bindings (Pocket, IsRefreshing, RefreshCommand, SelectedItem) resolve here,
-            // but Remove uses static RemovePocket.
+            // The XAML bindings (Pocket, IsRefreshing, RefreshCommand, SelectedItem and each row's
+            // RemovePocket) resolve here.
             BindingContext = new PocketViewModel();
         }
     }
