@@ -9,6 +9,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -69,6 +70,9 @@ namespace SignUpCourses.Tests
         // Starts the app as the device does, with the launch extras given.
         public static Android.App.Activity Launch(params string[] extras)
         {
+            // Each test's app starts as in a fresh process, with no subscriptions left from the last.
+            OnMain(() => typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance)
+                .Invoke(MessagingCenter.Instance, null));
             ScreenLines.Clear();
             return AndroidDevice.Launch(extras);
         }

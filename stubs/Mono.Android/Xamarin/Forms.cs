@@ -24,10 +24,10 @@ namespace Xamarin.Forms
         {
             Device.PlatformServices = new AndroidPlatformServices();
             Device.SetIdiom(TargetIdiom.Phone);
-            if (_IsInitialized)
-                return;
+            if (!_IsInitialized)
+                DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             _IsInitialized = true;
-            DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(_AlertSubscriber, Page.AlertSignalName);
             MessagingCenter.Subscribe<Page, AlertArguments>(_AlertSubscriber, Page.AlertSignalName, (page, alert) =>
             {
                 Console.WriteLine("[alert] " + alert.Title + ": " + alert.Message);
