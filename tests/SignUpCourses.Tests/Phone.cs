@@ -233,6 +233,12 @@ namespace SignUpCourses.Tests
             TapRow(menu, item => ((SignUpCourses.Views.MenuItems.MasterPageItem)item).Title == title);
         }
 
+        // The entries of the layout that holds them, in their order on the page.
+        public static List<Entry> Entries(Element root)
+        {
+            return OnMain(() => Tree(root).OfType<Layout<View>>().First(layout => layout.Children.OfType<Entry>().Any()).Children.OfType<Entry>().ToList());
+        }
+
         public static List<string> Labels(Element root) { return FindAll<Label>(root).Select(label => OnMain(() => label.Text)).Where(text => text != null).ToList(); }
 
         sealed class Screen : TextWriter
