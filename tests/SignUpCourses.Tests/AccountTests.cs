@@ -44,10 +44,14 @@ namespace SignUpCourses.Tests
             Tap(login, "Login");
             Shows("[alert] SignUp: Username or password is incorrect.");
 
-            Type(login, "Username", NewName());
-            Tap(login, "Login");
-            Until(() => Top() is LoginPage, "the login page to stay");
             Assert.Null(LocalAccount());
+
+            login = LoggedOut();
+            Type(login, "Username", NewName());
+            Type(login, "Password", "right");
+            Tap(login, "Login");
+            Shows("[alert] SignUp: Username or password is incorrect.");
+            Assert.IsType<LoginPage>(OnMain(Top));
         }
 
         static SignupPage SignupForm()
