@@ -162,39 +162,14 @@ namespace SignUpCourses.Tests
             return OnMain(() => (T)Top());
         }
 
-        public static IEnumerable<Element> Tree(Element element)
-        {
-            var seen = new HashSet<Element>();
-            var stack = new Stack<Element>();
-            stack.Push(element);
-            while (stack.Count > 0)
-            {
-                var current = stack.Pop();
-                if (current == null || !seen.Add(current))
-                    continue;
-                yield return current;
-                foreach (var child in ((IElementController)current).LogicalChildren)
-                    stack.Push(child);
-                if (current is ContentPage page)
-                    stack.Push(page.Content);
-                if (current is ContentView view)
-                    stack.Push(view.Content);
-                if (current is ViewCell cell)
-                    stack.Push(cell.View);
-                if (current is ListView list)
-                    foreach (var row in list.TemplatedItems)
-                        stack.Push(row);
-            }
-        }
-
         public static T Find<T>(Element root, Func<T, bool> match = null) where T : Element
         {
-            return OnMain(() => Tree(root).OfType<T>().First(view => match == null || match(view)));
+            return OnMain(() => AndroidDevice.Views(root).OfType<T>().First(view => match == null || match(view)));
         }
 
         public static List<T> FindAll<T>(Element root, Func<T, bool> match = null) where T : Element
         {
-            return OnMain(() => Tree(root).OfType<T>().Where(view => match == null || match(view)).ToList());
+            return OnMain(() => AndroidDevice.Views(root).OfType<T>().Where(view => match == null || match(view)).ToList());
         }
 
         public static Button Button(Element root, string text) { return Find<Button>(root, button => button.Text == text); }
@@ -236,7 +211,7 @@ namespace SignUpCourses.Tests
         // The entries of the layout that holds them, in their order on the page.
         public static List<Entry> Entries(Element root)
         {
-            return OnMain(() => Tree(root).OfType<Layout<View>>().First(layout => layout.Children.OfType<Entry>().Any()).Children.OfType<Entry>().ToList());
+            return OnMain(() => AndroidDevice.Views(root).OfType<Layout<View>>().First(layout => layout.Children.OfType<Entry>().Any()).Children.OfType<Entry>().ToList());
         }
 
         public static List<string> Labels(Element root) { return FindAll<Label>(root).Select(label => OnMain(() => label.Text)).Where(text => text != null).ToList(); }
