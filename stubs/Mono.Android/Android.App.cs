@@ -127,11 +127,5 @@ namespace Android.App
             if (error != null)
                 throw new AggregateException(error);
         }
-
-        public void WaitForIdleSync()
-        {
-            while (!Looper.MainLooper.IsIdle)
-                Thread.Sleep(10);
-        }
     }
 }

@@ -24,7 +24,6 @@ namespace Android.OS
 
         readonly BlockingCollection<Action> _Queue = new BlockingCollection<Action>();
         readonly Thread _Thread;
-        int _Pending;
 
         Looper()
         {
@@ -33,13 +32,8 @@ namespace Android.OS
         }
 
         internal bool IsCurrentThread => Thread.CurrentThread == _Thread;
-        internal bool IsIdle => Volatile.Read(ref _Pending) == 0;
 
-        internal void Post(Action action)
-        {
-            Interlocked.Increment(ref _Pending);
-            _Queue.Add(action);
-        }
+        internal void Post(Action action) { _Queue.Add(action); }
 
         void Loop()
         {
@@ -48,7 +42,6 @@ namespace Android.OS
             {
                 try { action(); }
                 catch (Exception ex) { Console.Error.WriteLine("[crash] " + ex); }
-                finally { Interlocked.Decrement(ref _Pending); }
             }
         }
 

@@ -41,8 +41,9 @@ class Store
         if (course == null)
             return null;
         var copy = course.MemberwiseCopy();
-        copy.Category_Title = Category(course.Category_ID)?.Category_Title;
-        copy.Category_Icon = Category(course.Category_ID)?.Image_URL;
+        var category = Category(course.Category_ID);
+        copy.Category_Title = category?.Category_Title;
+        copy.Category_Icon = category?.Image_URL;
         copy.Material_Type_Title = MaterialType(course.Material_Type_ID)?.Material_Type_Title;
         return copy;
     }

@@ -13,7 +13,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using SignUpCourses.LocalDB.Repositories;
 using SignUpCourses.Models.Account;
 using Xamarin.Forms;
@@ -214,7 +213,10 @@ namespace SignUpCourses.Tests
             return OnMain(() => AndroidDevice.Views(root).OfType<Layout<View>>().First(layout => layout.Children.OfType<Entry>().Any()).Children.OfType<Entry>().ToList());
         }
 
-        public static List<string> Labels(Element root) { return FindAll<Label>(root).Select(label => OnMain(() => label.Text)).Where(text => text != null).ToList(); }
+        public static List<string> Labels(Element root)
+        {
+            return OnMain(() => AndroidDevice.Views(root).OfType<Label>().Select(label => label.Text).Where(text => text != null).ToList());
+        }
 
         sealed class Screen : TextWriter
         {
