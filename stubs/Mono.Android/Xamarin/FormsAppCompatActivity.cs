@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Forms' Android activity. It draws nothing: it marks the pages it shows as
-// platform-enabled and writes a line for the app's MainPage and each page pushed or shown in it.
+// platform-enabled and writes one line for the app's MainPage and each page pushed, popped, chosen
+// from the menu or shown in a tab.
 using System;
 using System.Linq;
 using Android.App;
@@ -9,6 +10,8 @@ namespace Xamarin.Forms.Platform.Android
 {
     public class FormsAppCompatActivity : Activity
     {
+        static bool _ShowPosted;
+
         public static int TabLayoutResource { get; set; }
 
         public static int ToolbarResource { get; set; }
@@ -24,25 +27,44 @@ namespace Xamarin.Forms.Platform.Android
             application.DescendantAdded += (sender, e) =>
             {
                 if (e.Element is Page page && (page.Parent is NavigationPage || page.Parent is FlyoutPage))
-                    new Handler(Looper.MainLooper).Post(() => Show(application));
+                    PostShow(application);
             };
             Show(application);
+        }
+
+        // The changes of one action show one page.
+        static void PostShow(Application application)
+        {
+            if (_ShowPosted)
+                return;
+            _ShowPosted = true;
+            new Handler(Looper.MainLooper).Post(() =>
+            {
+                _ShowPosted = false;
+                Show(application);
+            });
         }
 
         static void Show(Application application)
         {
             if (application.MainPage == null)
                 return;
-            Enable(application.MainPage);
+            Enable(application, application.MainPage);
             Console.WriteLine("[page] " + Describe(application.MainPage));
         }
 
-        static void Enable(Element element)
+        static void Enable(Application application, Element element)
         {
+            if ((element is NavigationPage || element is TabbedPage) && !((VisualElement)element).IsPlatformEnabled)
+                element.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == nameof(NavigationPage.CurrentPage))
+                        PostShow(application);
+                };
             if (element is VisualElement visual)
                 visual.IsPlatformEnabled = true;
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
-                Enable(child);
+                Enable(application, child);
         }
 
         static string Describe(Page page)
