@@ -170,7 +170,7 @@ public static class AndroidDevice
         var picker = views.OfType<Picker>().FirstOrDefault(view => view.Items.Contains(argument));
         var button = views.OfType<Button>().FirstOrDefault(view => view.Text == argument);
         var menu = Application.Current.MainPage is FlyoutPage flyout ? Views(flyout.Flyout) : Enumerable.Empty<Element>();
-        var row = views.Concat(menu).FirstOrDefault(view => !(view is Button) && RowOf(view) != null && Text(view) == argument);
+        var row = views.Concat(menu).FirstOrDefault(view => RowOf(view) != null && Text(view) == argument);
         var tab = (page.Parent as TabbedPage)?.Children.FirstOrDefault(child => child.Title == argument);
         var toggle = views.OfType<Switch>().FirstOrDefault();
         var list = views.OfType<ListView>().FirstOrDefault();

@@ -55,14 +55,16 @@ namespace Xamarin.Forms.Platform.Android
 
         static void Enable(Application application, Element element)
         {
-            if ((element is NavigationPage || element is TabbedPage) && !((VisualElement)element).IsPlatformEnabled)
-                element.PropertyChanged += (sender, e) =>
-                {
-                    if (e.PropertyName == nameof(NavigationPage.CurrentPage))
-                        PostShow(application);
-                };
             if (element is VisualElement visual)
+            {
+                if ((visual is NavigationPage || visual is TabbedPage) && !visual.IsPlatformEnabled)
+                    visual.PropertyChanged += (sender, e) =>
+                    {
+                        if (e.PropertyName == nameof(NavigationPage.CurrentPage))
+                            PostShow(application);
+                    };
                 visual.IsPlatformEnabled = true;
+            }
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                 Enable(application, child);
         }
