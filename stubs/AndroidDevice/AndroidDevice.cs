@@ -155,6 +155,9 @@ public static class AndroidDevice
         }
         foreach (var tab in (page.Parent as TabbedPage)?.Children ?? Enumerable.Empty<Page>())
             Console.WriteLine("  tab: " + tab.Title);
+        if (Application.Current.MainPage is FlyoutPage flyout)
+            foreach (var item in Views(flyout.Flyout).OfType<Cell>())
+                Console.WriteLine("  menu: " + Text(item));
     }
 
     static void Touch(string line)
