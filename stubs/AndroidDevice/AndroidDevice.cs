@@ -130,7 +130,7 @@ public static class AndroidDevice
         list.NotifyRowTapped(list.ItemsSource.Cast<object>().ToList().IndexOf(view.BindingContext), (Cell)view);
     }
 
-    static void Look(List<Element> views, Page page)
+    static void Look(List<Element> views, Page page, IEnumerable<Element> menu)
     {
         int number = 0;
         foreach (var view in views)
@@ -155,9 +155,8 @@ public static class AndroidDevice
         }
         foreach (var tab in (page.Parent as TabbedPage)?.Children ?? Enumerable.Empty<Page>())
             Console.WriteLine("  tab: " + tab.Title);
-        if (Application.Current.MainPage is FlyoutPage flyout)
-            foreach (var item in Views(flyout.Flyout).OfType<Cell>())
-                Console.WriteLine("  menu: " + Text(item));
+        foreach (var item in menu.OfType<Cell>())
+            Console.WriteLine("  menu: " + Text(item));
     }
 
     static void Touch(string line)
@@ -179,7 +178,7 @@ public static class AndroidDevice
         var list = views.OfType<ListView>().FirstOrDefault();
         var webView = views.OfType<WebView>().FirstOrDefault();
         if (words[0] == "look")
-            Look(views, page);
+            Look(views, page, menu);
         else if (words[0] == "type" && entry != null && typed.Length == 2)
             entry.Text = typed[1];
         else if (words[0] == "pick" && picker != null)
