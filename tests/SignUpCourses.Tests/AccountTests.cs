@@ -1,6 +1,7 @@
 using SignUpCourses.Models.Account;
 using SignUpCourses.Views;
 using SignUpCourses.Views.Categories;
+using System.Threading;
 using Xamarin.Forms;
 using Xunit;
 using static SignUpCourses.Tests.Phone;
@@ -122,9 +123,8 @@ namespace SignUpCourses.Tests
             Assert.Null(LocalAccount());
         }
 
-        static void LogInWithFacebook()
+        static void LogInWithFacebook(LoginPage login)
         {
-            var login = LoggedOut();
             Tap(login, "LOGIN WITH FACEBOOK");
             var webView = Find<WebView>(login);
             OnMain(() => webView.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, webView.Source,
@@ -135,14 +135,18 @@ namespace SignUpCourses.Tests
         [Fact]
         public void FacebookLogin_RegistersTheUser_AndLetsThemBackIn()
         {
-            LogInWithFacebook();
+            LogInWithFacebook(LoggedOut());
             var account = LocalAccount();
             Assert.Equal("fb.user@signupcourses.example", account.Email);
             Assert.Equal("Test", account.Firstname);
             Assert.Equal("m", account.Gender);
 
-            LogInWithFacebook();
+            TapMenu("Log Out");
+            LogInWithFacebook(Shown<LoginPage>());
             Assert.Equal(account.User_ID, LocalAccount().User_ID);
+            // Only the newest login page answers the login: the menu page opens once for each.
+            Thread.Sleep(500);
+            Assert.Equal(2, Count("[page] MainPage > CategoriesPage"));
         }
     }
 }

@@ -72,6 +72,14 @@ namespace SignUpCourses.Tests
             Shows("[success] Success");
             Until(() => !add.IsVisible, "the pocket button to hide");
             Assert.Equal(new[] { 1 }, ServerPocket(account.User_ID).Select(pocket => pocket.Course_ID));
+
+            var title = "Course " + NewName();
+            Post<string>("API/Course/AddCourse", new CourseModel { Course_Title = title, Course_Link = "courses.example/relative", Category_ID = 1, Material_Type_ID = 1 });
+            Launch("ViewCourse", Get<List<CourseModel>>("API/Course/ReadAllCourses").Single(course => course.Course_Title == title).Course_ID.ToString(), "Programming");
+            page = Shown<CourseInfoPage>();
+            Until(() => Labels(page).Contains(title), "the course with a relative link");
+            Tap(page, "View Course");
+            Assert.Equal(0, Count("[uri]"));
         }
 
         [Fact]
@@ -109,6 +117,7 @@ namespace SignUpCourses.Tests
             Type(page, "Title", title);
             Type(page, "Link", "https://courses.example/new");
             Type(page, "Description", "Made in a test.");
+            Assert.False(OnMain(() => Button(page, "Add Course").IsEnabled));
             OnMain(() => pickers[0].SelectedIndex = pickers[0].Items.IndexOf("Book"));
             OnMain(() => pickers[1].SelectedIndex = pickers[1].Items.IndexOf("Business"));
             Tap(page, "Add Course");

@@ -36,6 +36,9 @@ namespace SignUpCourses.Tests
             var category = Shown<HomePage>();
             Assert.Equal("Design", category.Title);
             Until(() => Labels(category.Children[0]).Contains("Colour Theory"), "the category's course");
+
+            Launch("ViewCourse", "999", "Gone");
+            Shows("[alert] SignUp: An Exception");
         }
 
         [Fact]

@@ -85,9 +85,9 @@ namespace SignUpCourses.Tests
             return account;
         }
 
-        public static AccountInfoModel SignUpOnServer(string name, string password = "secret", string mobile = null)
+        public static AccountInfoModel SignUpOnServer(string name, string password = "secret", string mobile = null, string gender = "f")
         {
-            return Post<AccountInfoModel>("API/Account/Register", new SignUpModel { User_Name = name, Email = name + "@mail.example", Password = password, Gender = "f", Mobile_Number = mobile ?? "" });
+            return Post<AccountInfoModel>("API/Account/Register", new SignUpModel { User_Name = name, Email = name + "@mail.example", Password = password, Gender = gender, Mobile_Number = mobile ?? "" });
         }
 
         public static string NewName() { return "user" + Guid.NewGuid().ToString("N").Substring(0, 10); }
@@ -134,6 +134,8 @@ namespace SignUpCourses.Tests
 
         // Waits for the line on the screen (a page, an alert, a dialog or an opened URI).
         public static void Shows(string line) { Until(() => ScreenLines.Lines().Any(l => l.Contains(line)), "\"" + line + "\"", onMain: false); }
+
+        public static int Count(string line) { return ScreenLines.Lines().Count(l => l.Contains(line)); }
 
         public static void ServerLogged(string line)
         {

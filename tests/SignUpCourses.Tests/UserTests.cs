@@ -67,6 +67,20 @@ namespace SignUpCourses.Tests
         }
 
         [Fact]
+        public void Profile_SaveWithNoGenderStoredOrPicked_KeepsItEmpty()
+        {
+            var account = SignUpOnServer(NewName(), gender: "");
+            Remember(account);
+            Launch();
+            Shown<CategoriesPage>();
+            TapMenu(account.Email);
+            Tap(Shown<UserProfilePage>(), "Save");
+
+            Shows("[success] Success");
+            Assert.Equal("", LocalAccount().Gender);
+        }
+
+        [Fact]
         public void ChangePassword_ShowsTheServersMessageForAWrongPassword_AndReturnsToTheProfileOnSuccess()
         {
             var account = SignedIn();
@@ -79,8 +93,11 @@ namespace SignUpCourses.Tests
             {
                 entries[0].Text = "not the password";
                 entries[1].Text = "newsecret";
-                entries[2].Text = "newsecret";
+                entries[2].Text = "newsecrex";
             });
+            Assert.False(OnMain(() => Button(page, "Change Password").IsEnabled));
+
+            OnMain(() => entries[2].Text = "newsecret");
             Tap(page, "Change Password");
             Shows("[error] Current password is incorrect.");
             Assert.IsType<ChangePasswordPage>(OnMain(Top));

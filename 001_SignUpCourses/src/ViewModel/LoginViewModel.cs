@@ -54,8 +54,9 @@ namespace SignUpCourses.ViewModel
             // Only raises a refresh of the button state; the value is computed from the fields.
             IsLoginEnabled = false;
 
-            // Listens for the "FB_Login_Success" message from a string sender; the subscription is
-            // never removed here, so each new instance adds another handler.
+            // Listens for the "FB_Login_Success" message from a string sender; an earlier instance's
+            // subscription is removed first, so only the newest login page handles it.
+            MessagingCenter.Unsubscribe<string, FacebookUserModel>("FBLogin", "FB_Login_Success");
             MessagingCenter.Subscribe<string, FacebookUserModel>("FBLogin", "FB_Login_Success", (sender, fbUser) =>
             {
                 App.ShowLoading();
@@ -172,6 +173,10 @@ namespace SignUpCourses.ViewModel
                              accountRepo.insertData(accountModel);
 
                              App.Current.MainPage = new MainPage(0, "", "Categories");
+                         }
+                         else
+                         {
+                             App.DisplayAlert("An Error occured.");
                          }
                      }
                      else

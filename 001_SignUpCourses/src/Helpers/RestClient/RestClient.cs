@@ -25,7 +25,8 @@ namespace SignUpCourses.Helpers.RestClient
       requestMessage.Content = (HttpContent) new StringContent(s, Encoding.UTF8, "application/json");
       try
       {
-        using (HttpResponseMessage response = await RestClient<T>.GetClient().SendAsync(requestMessage))
+        using (HttpClient client = RestClient<T>.GetClient())
+        using (HttpResponseMessage response = await client.SendAsync(requestMessage))
         {
           return JsonConvert.DeserializeObject<T>(response.Content.ReadAsStringAsync().Result);
         }

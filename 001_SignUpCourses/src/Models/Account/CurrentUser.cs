@@ -24,9 +24,9 @@ namespace SignUpCourses.Models.Account
             {
                 AccountRepository repo = new AccountRepository();
 
-                // The async write is not awaited, so a read right after a set may still see the
-                // old row.
-                repo.editDataAsync(value);
+                // The one local row is replaced, so the user is stored even when no row exists yet.
+                repo.DeleteAll();
+                repo.insertData(value);
 
                 _Current = value;
             }

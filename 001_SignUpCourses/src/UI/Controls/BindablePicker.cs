@@ -39,11 +39,6 @@ namespace SignUpCourses.UI.Controls
             set { SetValue(FontSizeProperty, value); }
         }
 
-        /// <summary>
-        /// Static map from each observable source to the picker showing it. Values are weak
-        /// references to the picker, and the keys are held directly.
-        /// </summary>
-        static readonly Dictionary<INotifyCollectionChanged, WeakReference> PickerLookup = new Dictionary<INotifyCollectionChanged, WeakReference>();
         public List<object> ItemsAsObject = new List<object>();
 
         public BindablePicker()
@@ -76,16 +71,15 @@ namespace SignUpCourses.UI.Controls
             var picker = (BindablePicker)bindableObject;
 
 
+            var old = oldvalue as INotifyCollectionChanged;
+            if (old != null)
+                old.CollectionChanged -= picker.Oc_CollectionChanged;
+
             var oc = newvalue as INotifyCollectionChanged;
             if (oc != null)
             {
-                // The handler is subscribed once per source collection. Only the first picker
-                // bound to a given collection is recorded.
-                if (!PickerLookup.ContainsKey(oc))
-                {
-                    oc.CollectionChanged += Oc_CollectionChanged;
-                    PickerLookup.Add(oc, new WeakReference(picker));
-                }
+                // Each picker follows its own source, and lets go of the one it showed before.
+                oc.CollectionChanged += picker.Oc_CollectionChanged;
             }
 
             picker.Items.Clear();
@@ -103,17 +97,15 @@ namespace SignUpCourses.UI.Controls
 
         /// <summary>
         /// Keeps ItemsAsObject and Items in step for Add and Remove. Other actions, such as Reset
-        /// or Replace, are ignored.
+        /// or Replace, rebuild both lists from the source.
         /// </summary>
-        static void Oc_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        void Oc_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            var oc = (INotifyCollectionChanged)sender;
+            var picker = this;
             PropertyInfo pi = null;
 
             if (e.Action == NotifyCollectionChangedAction.Add)
             {
-                var picker = (BindablePicker)PickerLookup[oc].Target;
-
                 foreach (var i in e.NewItems)
                 {
                     picker.ItemsAsObject.Add(i);
@@ -134,15 +126,19 @@ namespace SignUpCourses.UI.Controls
             }
             else if (e.Action == NotifyCollectionChangedAction.Remove)
             {
-                var picker = (BindablePicker)PickerLookup[oc].Target;
-
                 foreach (var i in e.OldItems)
                 {
-                    picker.ItemsAsObject.Remove(i);
-                    // Removes the first entry whose text equals the item's ToString.
-                    picker.Items.Remove(i.ToString());
+                    // Removes the entry at the item's position, whatever text it shows.
+                    int index = picker.ItemsAsObject.IndexOf(i);
+                    if (index >= 0)
+                    {
+                        picker.ItemsAsObject.RemoveAt(index);
+                        picker.Items.RemoveAt(index);
+                    }
                 }
             }
+            else
+                OnItemsSourceChanged(picker, picker.ItemsSource, picker.ItemsSource);
         }
 
         /// <summary>
@@ -177,7 +173,7 @@ namespace SignUpCourses.UI.Controls
             SelectedItem = picker.ItemsAsObject[SelectedIndex];
 
             if (!string.IsNullOrEmpty(SelectedValuePath))
-                this.SelectedValue = SelectedItem ?? this.GetType().GetRuntimeProperty(SelectedValuePath).GetValue(SelectedItem);
+                this.SelectedValue = SelectedItem?.GetType().GetRuntimeProperty(SelectedValuePath).GetValue(SelectedItem);
         }
 
 

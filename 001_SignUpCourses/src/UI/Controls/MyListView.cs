@@ -17,7 +17,7 @@ namespace SignUpCourses.UI.Controls {
         void OnItemTapped(object sender, ItemTappedEventArgs e) {
             // Taps with no item are ignored, so the command never receives null.
             if (e.Item == null) return;
-            if (ItemClickCommand != null && ItemClickCommand.CanExecute(e)) {
+            if (ItemClickCommand != null && ItemClickCommand.CanExecute(e.Item)) {
                 // Clearing the selection lets the same entry raise ItemTapped again; it only
                 // happens when the command ran.
                 ItemClickCommand.Execute(e.Item); SelectedItem = null;

@@ -5,6 +5,7 @@ using SignUpCourses.ServiceManager;
 using Plugin.Connectivity;
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using System.Net.Http.Headers;
 using System.Net.Http;
@@ -66,7 +67,7 @@ namespace SignUpCourses.ViewModel.Categories
         /// <summary>
         /// Any exception while reading shows an alert and still hides the loading indicator.
         /// </summary>
-        async void LoadCategories()
+        async Task LoadCategories()
         {
             try
             {
@@ -92,10 +93,10 @@ namespace SignUpCourses.ViewModel.Categories
         {
             get
             {
-                return new Command(() =>
+                return new Command(async () =>
                 {
                     IsRefreshing = true;
-                    LoadCategories();
+                    await LoadCategories();
                     IsRefreshing = false;
                 });
             }

@@ -5,6 +5,7 @@ using SignUpCourses.ServiceManager;
 using Plugin.Connectivity;
 using System;
 using System.Collections.ObjectModel;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using System.Net.Http.Headers;
 using System.Net.Http;
@@ -55,7 +56,7 @@ namespace SignUpCourses.ViewModel.Categories
         /// When offline, this only shows an alert and never shows the loading indicator. When
         /// online, the loading indicator is hidden on both success and exception.
         /// </summary>
-        async void LoadCategories()
+        async Task LoadCategories()
         {
 
             if (IsConnected)
@@ -91,10 +92,10 @@ namespace SignUpCourses.ViewModel.Categories
         {
             get
             {
-                return new Command(() =>
+                return new Command(async () =>
                 {
                     IsRefreshing = true;
-                    LoadCategories();
+                    await LoadCategories();
                     IsRefreshing = false;
                 });
             }
@@ -129,6 +130,9 @@ namespace SignUpCourses.ViewModel.Categories
                 // Only the category id and the flipped flag are sent.
                 var Interest = new InterestObject { Category_ID = obj.Category_ID, Is_Interested = obj.Is_Interested };
                 var Response = await InterestServiceManager.AddRemoveInterest(Interest);
+                // A request that did not succeed flips the flag back, so it shows the server's state.
+                if (Response != "Success")
+                    obj.Is_Interested = !(obj.Is_Interested);
             }      
 
         }

@@ -40,6 +40,7 @@ namespace SignUpCourses.ViewModel.Courses
             {
                 _SelectedCategoryItem = value;
                 RaisePropertyChanged(() => SelectedCategoryItem);
+                RaisePropertyChanged(() => IsSaveEnabled);
             }
         }
 
@@ -61,6 +62,7 @@ namespace SignUpCourses.ViewModel.Courses
             {
                 _SelectedMaterialTypeItem = value;
                 RaisePropertyChanged(() => SelectedMaterialTypeItem);
+                RaisePropertyChanged(() => IsSaveEnabled);
             }
         }
 
@@ -160,7 +162,7 @@ namespace SignUpCourses.ViewModel.Courses
         }
         /// <summary>
         /// The setter only raises the change; the value is always worked out from the three text
-        /// fields.
+        /// fields and the two pickers.
         /// </summary>
         public bool IsSaveEnabled
         {
@@ -175,9 +177,10 @@ namespace SignUpCourses.ViewModel.Courses
                 {
                     string MaterialTypeId = SelectedMaterialTypeItem.value;
                 }
-                // Only the title, link and description are checked; the category and material type
-                // picks are not part of this rule.
-                return !string.IsNullOrWhiteSpace(CourseTitle) && !string.IsNullOrWhiteSpace(CourseLink) && !string.IsNullOrWhiteSpace(Description);
+                // The title, link and description must be filled, and a category and a material
+                // type picked.
+                return !string.IsNullOrWhiteSpace(CourseTitle) && !string.IsNullOrWhiteSpace(CourseLink) && !string.IsNullOrWhiteSpace(Description)
+                    && SelectedCategoryItem != null && SelectedMaterialTypeItem != null;
             }
         }
         public Command AddCourse
@@ -189,9 +192,8 @@ namespace SignUpCourses.ViewModel.Courses
                     if (IsConnected)
                     {                        
                             App.ShowLoading();
-                            // int.Parse reads the selected pickers' values; with nothing selected,
-                            // SelectedCategoryItem or SelectedMaterialTypeItem is null and this
-                            // throws.
+                            // int.Parse reads the selected pickers' values, which the save button
+                            // requires.
                             var response = await CourseServiceManager.AddCourse(new CourseModel() {
                                 Course_Title = CourseTitle,
                                 Course_Link = CourseLink,

@@ -75,33 +75,40 @@ namespace SignUpCourses.ViewModel.Courses
         {
             if (IsConnected)
             {                
-                var response = await CourseServiceManager.ReadCourseById(Course_ID);
+                try
+                {
+                    var response = await CourseServiceManager.ReadCourseById(Course_ID);
                 
-                // The same date labels as the constructor; a null response from the service would
-                // throw here.
-                if (response.Created_On == null)
-                {
-                    response.CreationDate = "Today";
-                }
-                else
-                {
-                    if (response.Created_On.Value.Date.Equals(DateTime.Now.Date))
+                    // The same date labels as the constructor; a null response from the service
+                    // throws here and shows the alert.
+                    if (response.Created_On == null)
                     {
                         response.CreationDate = "Today";
                     }
-                    else if (response.Created_On.Value.Date.AddDays(1).Equals(DateTime.Now.Date))
-                    {
-                        response.CreationDate = "Yesterday";
-                    }
                     else
                     {
-                        response.CreationDate = response.Created_On.Value.ToString("dd/MM/yyyy");
+                        if (response.Created_On.Value.Date.Equals(DateTime.Now.Date))
+                        {
+                            response.CreationDate = "Today";
+                        }
+                        else if (response.Created_On.Value.Date.AddDays(1).Equals(DateTime.Now.Date))
+                        {
+                            response.CreationDate = "Yesterday";
+                        }
+                        else
+                        {
+                            response.CreationDate = response.Created_On.Value.ToString("dd/MM/yyyy");
+                        }
+
                     }
+                    Course = response;
 
+                    isPocketCourse();
                 }
-                Course = response;
-
-                isPocketCourse();
+                catch (Exception)
+                {
+                    App.DisplayAlert("An Exception");
+                }
             }
             else
             {
@@ -114,9 +121,10 @@ namespace SignUpCourses.ViewModel.Courses
             {
                 return new Command(() =>
                 {                    
-                    // Uri throws if Course_Link is not an absolute URI, or if Course is still null
-                    // because the load has not finished.
-                    Device.OpenUri(new Uri(Course.Course_Link));
+                    // Nothing opens while Course is still loading, or when Course_Link is not an
+                    // absolute URI.
+                    if (Uri.TryCreate(Course?.Course_Link, UriKind.Absolute, out Uri link))
+                        Device.OpenUri(link);
                 });
             }
         }

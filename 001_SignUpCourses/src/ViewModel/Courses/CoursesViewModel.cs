@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using SignUpCourses.Models.Courses;
 using SignUpCourses.ServiceManager;
 using System;
@@ -37,7 +38,7 @@ namespace SignUpCourses.ViewModel.Courses
         /// Can run again from RefreshCommand; each run replaces Courses with a fresh list from the
         /// service.
         /// </summary>
-        private async void LoadCourses()
+        private async Task LoadCourses()
         {
             if (IsConnected)
             {
@@ -100,12 +101,11 @@ namespace SignUpCourses.ViewModel.Courses
         {
             get
             {
-                return new Command(() =>
+                return new Command(async () =>
                 {
-                    // LoadCourses is async void, so IsRefreshing is set back to false before the
-                    // load finishes; the spinner only flickers.
+                    // IsRefreshing is set back to false when the load has finished.
                     IsRefreshing = true;
-                    LoadCourses();
+                    await LoadCourses();
                     IsRefreshing = false;
                 });
             }

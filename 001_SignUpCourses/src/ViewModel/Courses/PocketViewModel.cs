@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using SignUpCourses.Models.Pocket;
 using SignUpCourses.ServiceManager;
 using Xamarin.Forms;
@@ -29,7 +30,7 @@ namespace SignUpCourses.ViewModel.Courses
                 App.DisplayAlert("No internet connection");
         }
         //===========================
-        private async void LoadPocket() {
+        private async Task LoadPocket() {
             try {
                 App.ShowLoading();
                 Pocket = await PocketServiceManager.ReadUserPocket();
@@ -66,9 +67,9 @@ namespace SignUpCourses.ViewModel.Courses
         public Command RefreshCommand {
             get {
                 return new Command(
-                    () => {
+                    async () => {
                         IsRefreshing = true;
-                        LoadPocket();
+                        await LoadPocket();
                         IsRefreshing = false;
                     }
                 );
@@ -120,39 +121,44 @@ namespace SignUpCourses.ViewModel.Courses
             // flag are sent. The passed item keeps the false value whatever the result.
             model.Is_Pocket = false;
 
-            var result = await PocketServiceManager.AddRemovePocket(new PocketModel() { Course_ID = model.Course_ID, Is_Pocket = model.Is_Pocket });
-            App.HideLoading();
-            // Only the exact text "Success" counts as success. Any other reply is shown to the
-            // user as the error text, for 2000 ms.
-            if (result == "Success") {
-                Acr.UserDialogs.UserDialogs.Instance.ShowSuccess(result, 2000);
-                IsRefreshing = true;
+            try {
+                var result = await PocketServiceManager.AddRemovePocket(new PocketModel() { Course_ID = model.Course_ID, Is_Pocket = model.Is_Pocket });
+                App.HideLoading();
+                // Only the exact text "Success" counts as success. Any other reply is shown to the
+                // user as the error text, for 2000 ms.
+                if (result == "Success") {
+                    Acr.UserDialogs.UserDialogs.Instance.ShowSuccess(result, 2000);
+                    IsRefreshing = true;
 
-                Pocket = await PocketServiceManager.ReadUserPocket();
+                    Pocket = await PocketServiceManager.ReadUserPocket();
 
-                if (Pocket != null) {
-                    foreach (var po in Pocket) {
-                        // These labels must stay in step with the rules in LoadPocket.
-                        if (!po.Created_On.HasValue) {
-                            po.CreationDate = "Today";
-                        }
-                        else {
-                            if (po.Created_On.Value.Date.Equals(DateTime.Now.Date)) {
+                    if (Pocket != null) {
+                        foreach (var po in Pocket) {
+                            // These labels must stay in step with the rules in LoadPocket.
+                            if (!po.Created_On.HasValue) {
                                 po.CreationDate = "Today";
                             }
                             else {
-                                if (po.Created_On.Value.Date.AddDays(1).Equals(DateTime.Now.Date)) {
-                                    po.CreationDate = "Yesterday";
+                                if (po.Created_On.Value.Date.Equals(DateTime.Now.Date)) {
+                                    po.CreationDate = "Today";
                                 }
                                 else {
-                                    po.CreationDate = po.Created_On.Value.ToString("dd/MM/yyyy");
+                                    if (po.Created_On.Value.Date.AddDays(1).Equals(DateTime.Now.Date)) {
+                                        po.CreationDate = "Yesterday";
+                                    }
+                                    else {
+                                        po.CreationDate = po.Created_On.Value.ToString("dd/MM/yyyy");
+                                    }
                                 }
                             }
                         }
                     }
-                }
-            } else
-                Acr.UserDialogs.UserDialogs.Instance.ShowError(result, 2000);
+                } else
+                    Acr.UserDialogs.UserDialogs.Instance.ShowError(result, 2000);
+            } catch (Exception) {
+                App.DisplayAlert("An Exception");
+                App.HideLoading();
+            }
             IsRefreshing = false;
         }
     }

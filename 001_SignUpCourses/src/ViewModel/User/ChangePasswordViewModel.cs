@@ -8,7 +8,8 @@ using Acr.UserDialogs;
 namespace SignUpCourses.ViewModel.User
 {
     /// <summary>
-    /// Change-password form; Save is enabled only when all three fields are non-blank.
+    /// Change-password form; Save is enabled only when all three fields are non-blank and the
+    /// confirmation matches the new password.
     /// </summary>
     public class ChangePasswordViewModel : BaseViewModel
     {
@@ -36,9 +37,8 @@ namespace SignUpCourses.ViewModel.User
         public bool EnableSaveButton
         {
             set { RaisePropertyChanged(() => EnableSaveButton); }
-            // Only checks that the fields are filled; the confirmation is never compared with the
-            // new password here.
-            get => !string.IsNullOrWhiteSpace(CurrentPassword) && !string.IsNullOrWhiteSpace(NewPassword) && !string.IsNullOrWhiteSpace(ConfirmNewPassword);
+            // The fields must be filled, and the confirmation equal to the new password.
+            get => !string.IsNullOrWhiteSpace(CurrentPassword) && !string.IsNullOrWhiteSpace(NewPassword) && !string.IsNullOrWhiteSpace(ConfirmNewPassword) && NewPassword == ConfirmNewPassword;
         }
 
         public ChangePasswordViewModel()

@@ -94,8 +94,8 @@ namespace SignUpCourses.ViewModel.User
                 return;
             }
 
-            // Throws if nothing is selected, for instance when the stored gender was empty.
-            AccountInfo.Gender = SelectedGenderItem.value;
+            // With nothing selected, for instance when the stored gender was empty, it is kept.
+            AccountInfo.Gender = SelectedGenderItem?.value ?? AccountInfo.Gender;
 
             var result = await AccountServiceManager.UpdateUserInfo(AccountInfo);
             App.HideLoading();

@@ -36,6 +36,8 @@ namespace SignUpCourses.Views.MenuItems
 
             MessagingCenter.Send<string, string>("app", "GCM_Play_Service", "Success");
 
+            // An earlier menu page's handler is removed first, so each token is sent once.
+            MessagingCenter.Unsubscribe<string, string>((object)"app", "GCM_Play_Service_Token");
             MessagingCenter.Subscribe<string, string>((object)"app", "GCM_Play_Service_Token",
                 (sender, result) =>
                 {
