@@ -34,6 +34,11 @@ namespace SignUpCourses.Droid
             Acr.UserDialogs.UserDialogs.Init(this);
             FFImageLoading.Forms.Droid.CachedImageRenderer.Init();
 
+            // An earlier activity's handlers are removed first, so only this activity answers.
+            Xamarin.Forms.MessagingCenter.Unsubscribe<string, string>("Main", "GCM_Play_Service");
+            Xamarin.Forms.MessagingCenter.Unsubscribe<string, string>("Main", "GCM_Play_Service_STOP");
+            Xamarin.Forms.MessagingCenter.Unsubscribe<string, string>("App", "Courses_Notification");
+
             Xamarin.Forms.MessagingCenter.Subscribe<string, string>("Main", "GCM_Play_Service", (sender, success) =>
             {
                

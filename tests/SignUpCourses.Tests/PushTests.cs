@@ -40,5 +40,21 @@ namespace SignUpCourses.Tests
             Until(() => Labels(course).Contains("Spanish A1"), "the course");
             Assert.Equal("Languages", course.Title);
         }
+
+        [Fact]
+        public void PushNotification_AfterTheActivityIsDestroyed_StartsOneNewActivity()
+        {
+            Remember(SignUpOnServer(NewName()));
+            var activity = Launch();
+            Shown<CategoriesPage>();
+            OnMain(() => activity.Finish());
+
+            Push("{\"ActionType\":\"NewCourses\",\"ID\":2,\"ParamStr\":\"Design\"}");
+            Until(() => Top() is HomePage home && home.Title == "Design", "the category's page");
+            Push("{\"ActionType\":\"NewCourses\",\"ID\":1,\"ParamStr\":\"Programming\"}");
+            Until(() => Top() is HomePage home && home.Title == "Programming", "the other category's page");
+            OnMain(() => { });
+            Assert.Equal(1, Count("HomePage \"Programming\""));
+        }
     }
 }
