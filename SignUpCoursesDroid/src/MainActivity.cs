@@ -109,7 +109,7 @@ namespace SignUpCourses.Droid
             // Launches without extras fall back to the categories page and ID "0", so the
             // int.Parse below never gets null; paramStr may stay null.
             currentPage = currentPage == null ? "Categories" : currentPage;
-            paramID = paramID == null ? "0" : paramID.ToString();
+            paramID = paramID == null ? "0" : paramID;
 
             
            

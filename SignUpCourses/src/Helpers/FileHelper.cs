@@ -9,7 +9,7 @@ namespace SignUpCourses.Helpers
       if (stream is MemoryStream)
         return ((MemoryStream) stream).ToArray();
       else
-        return FileHelper.ReadFully(stream);
+        return ReadFully(stream);
     }
 
     public static byte[] ReadFully(Stream input)

@@ -19,7 +19,7 @@ namespace SignUpCourses.Services
         public static async Task<List<CategoryModel>> ReadCategories()
         {
             var httpClient = RestClientHelper.GetClient();
-            var uri = RestClientHelper.API_URL + String.Format(String.Format("Category/ReadAllCategories?UserId={0}", CurrentUser.Current.User_ID));
+            var uri = RestClientHelper.API_URL + String.Format("Category/ReadAllCategories?UserId={0}", CurrentUser.Current.User_ID);
 
             var json = await httpClient.GetStringAsync(uri);
             var categories = JsonConvert.DeserializeObject<List<CategoryModel>>(json);

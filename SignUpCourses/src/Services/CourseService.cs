@@ -18,7 +18,7 @@ namespace SignUpCourses.Services
         public static async Task<List<CourseModel>> ReadAllCourses()
         {
             var client = RestClientHelper.GetClient();
-            var url = RestClientHelper.API_URL + String.Format("Course/ReadAllCourses");
+            var url = RestClientHelper.API_URL + "Course/ReadAllCourses";
             var response = await client.GetStringAsync(url);
 
             var lstCourses = JsonConvert.DeserializeObject<List<CourseModel>>(response);
@@ -36,9 +36,7 @@ namespace SignUpCourses.Services
         public static async Task<List<CourseModel>> ReadCoursesByCategory(int categoryID)
         {
             var client = RestClientHelper.GetClient();
-            // The inner Format already builds the full string; the outer Format gets no arguments
-            // and returns it unchanged.
-            var url = RestClientHelper.API_URL + String.Format(String.Format("Course/ReadCourseByCategory?CategoryID={0}", categoryID));
+            var url = RestClientHelper.API_URL + String.Format("Course/ReadCourseByCategory?CategoryID={0}", categoryID);
             var response = await client.GetStringAsync(url);
 
             var lstCourses = JsonConvert.DeserializeObject<List<CourseModel>>(response);
@@ -54,7 +52,7 @@ namespace SignUpCourses.Services
         public static async Task<CourseModel> ReadCourseById(int courseId)
         {
             var client = RestClientHelper.GetClient();
-            var url = RestClientHelper.API_URL + String.Format(String.Format("Course/ReadCourseById?CourseId={0}", courseId));
+            var url = RestClientHelper.API_URL + String.Format("Course/ReadCourseById?CourseId={0}", courseId);
             var response = await client.GetStringAsync(url);
 
             // Returns whatever the server sends, so a null or default course can come back with no

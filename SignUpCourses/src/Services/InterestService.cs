@@ -20,7 +20,7 @@ namespace SignUpCourses.Services
         {
             var httpClient = RestClientHelper.GetClient();
             int userId = CurrentUser.Current.User_ID;
-            var uri = RestClientHelper.API_URL + String.Format(String.Format("Interests/ReadUserInterests?User_Id={0}", userId));  // пут к читалке на интерестите
+            var uri = RestClientHelper.API_URL + String.Format("Interests/ReadUserInterests?User_Id={0}", userId);  // пут к читалке на интерестите
 
             var json = await httpClient.GetStringAsync(uri);
             var interestSettings = JsonConvert.DeserializeObject<List<InterestModel>>(json);

@@ -19,7 +19,7 @@ namespace SignUpCourses.Services
             var client = RestClientHelper.GetClient();
             // userId is read from the local database but never goes into the URL.
             var userId = CurrentUser.Current.User_ID;
-            var url = RestClientHelper.API_URL + String.Format("MaterialType/ReadAllTypes");
+            var url = RestClientHelper.API_URL + "MaterialType/ReadAllTypes";
             var response = await client.GetStringAsync(url);
 
             var lstMaterialTypes = JsonConvert.DeserializeObject<List<MaterialTypeModel>>(response);

@@ -20,7 +20,7 @@ namespace SignUpCourses.Services
 
             var userId = CurrentUser.Current.User_ID;
             
-            var url = RestClientHelper.API_URL + String.Format(String.Format("Pocket/ReadUserPocket?User_Id={0}", userId));
+            var url = RestClientHelper.API_URL + String.Format("Pocket/ReadUserPocket?User_Id={0}", userId);
             var response = await client.GetStringAsync(url);
 
             var lstUserPocketcourse = JsonConvert.DeserializeObject<List<PocketModel>>(response);

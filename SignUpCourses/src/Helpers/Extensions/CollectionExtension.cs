@@ -8,7 +8,7 @@ namespace SignUpCourses.Helpers.Extensions
     public static ObservableCollection<T> ToObservableCollection<T>(this IEnumerable<T> enumerableList)
     {
       if (enumerableList == null)
-        return (ObservableCollection<T>) null;
+        return null;
       ObservableCollection<T> observableCollection = new ObservableCollection<T>();
       foreach (T obj in enumerableList)
         observableCollection.Add(obj);

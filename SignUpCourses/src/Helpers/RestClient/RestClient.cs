@@ -22,10 +22,10 @@ namespace SignUpCourses.Helpers.RestClient
       if (!string.IsNullOrWhiteSpace(token))
         requestMessage.Headers.Add("Authorization", token);
       string s = JsonConvert.SerializeObject(body);
-      requestMessage.Content = (HttpContent) new StringContent(s, Encoding.UTF8, "application/json");
+      requestMessage.Content = new StringContent(s, Encoding.UTF8, "application/json");
       try
       {
-        using (HttpClient client = RestClient<T>.GetClient())
+        using (HttpClient client = GetClient())
         using (HttpResponseMessage response = await client.SendAsync(requestMessage))
         {
           return JsonConvert.DeserializeObject<T>(response.Content.ReadAsStringAsync().Result);
@@ -33,14 +33,14 @@ namespace SignUpCourses.Helpers.RestClient
       }
       catch (Exception ex)
       {
-        MessagingCenter.Send<object>((object) ex, "CRM");
+        MessagingCenter.Send<object>(ex, "CRM");
         return default (T);
       }
     }
 
     internal static HttpClient GetClient()
     {
-      return new HttpClient((HttpMessageHandler) new NativeMessageHandler())
+      return new HttpClient(new NativeMessageHandler())
       {
         Timeout = new TimeSpan(0, 0, 60)
       };

@@ -16,7 +16,7 @@ namespace SignUpCourses.Helpers.RestClient
 
     public static HttpClient GetClient()
     {
-      return new HttpClient((HttpMessageHandler) new NativeMessageHandler())
+      return new HttpClient(new NativeMessageHandler())
       {
         Timeout = new TimeSpan(0, 0, 60)
       };

@@ -12,20 +12,20 @@ namespace SignUpCourses.LocalDB.Database
 
     public static SignUpCoursesDatabase getInstance()
     {
-      if (SignUpCoursesDatabase._dbInstance == null)
-        SignUpCoursesDatabase._dbInstance = new SignUpCoursesDatabase();
-      return SignUpCoursesDatabase._dbInstance;
+      if (_dbInstance == null)
+        _dbInstance = new SignUpCoursesDatabase();
+      return _dbInstance;
     }
 
     public SQLiteConnection getDatabase()
     {
-      return SignUpCoursesDatabase.database;
+      return database;
     }
 
     private SignUpCoursesDatabase()
     {
-      SignUpCoursesDatabase.database = DependencyService.Get<IDatabaseConnection>(DependencyFetchTarget.GlobalInstance).GetDBConnection();
-      SignUpCoursesDatabase.database.CreateTable<AccountInfoModel>();
+      database = DependencyService.Get<IDatabaseConnection>(DependencyFetchTarget.GlobalInstance).GetDBConnection();
+      database.CreateTable<AccountInfoModel>();
     }
   }
 }

@@ -4,11 +4,9 @@ namespace SignUpCourses.LocalDB.Repositories
   using SignUpCourses.LocalDB.Interfaces;
   using SQLite;
   using System;
-  using System.Collections;
   using System.Collections.Generic;
   using System.Linq;
   using System.Linq.Expressions;
-  using System.Runtime.CompilerServices;
   using System.Threading.Tasks;
 
   public class BaseRepository<T> : IBaseRepository<T>, IDisposable where T : new()
@@ -18,8 +16,7 @@ namespace SignUpCourses.LocalDB.Repositories
 
     public BaseRepository()
     {
-      SignUpCoursesDatabase signUpCoursesDatabase = SignUpCoursesDatabase.getInstance();
-      this.database = signUpCoursesDatabase.getDatabase();
+      this.database = SignUpCoursesDatabase.getInstance().getDatabase();
     }
 
     public int insertData(T data)
@@ -28,11 +25,10 @@ namespace SignUpCourses.LocalDB.Repositories
       {
         lock (locker)
         {
-          int num = this.database.Insert((object) data);
-          return num <= 0 ? 0 : this.database.ExecuteScalar<int>("SELECT last_insert_rowid();", new object[0]);
+          return this.database.Insert(data) <= 0 ? 0 : this.database.ExecuteScalar<int>("SELECT last_insert_rowid();");
         }
       }
-      catch (SQLiteException ex)
+      catch (SQLiteException)
       {
         return -1;
       }
@@ -40,101 +36,101 @@ namespace SignUpCourses.LocalDB.Repositories
 
     public Task<int> insertDataAsync(T data)
     {
-      return Task.Run<int>((Func<int>) (() => this.insertData(data)));
+      return Task.Run(() => this.insertData(data));
     }
 
     public Task<int> insertAllDataAsync(List<T> data)
     {
-      return Task.Run<int>((Func<int>) (() =>
+      return Task.Run(() =>
       {
         try
         {
           lock (locker)
-            return this.database.InsertAll((IEnumerable) data, true);
+            return this.database.InsertAll(data, true);
         }
-        catch (SQLiteException ex)
+        catch (SQLiteException)
         {
           return -1;
         }
-      }));
+      });
     }
 
     public Task<int> deleteDataAsync(T data)
     {
-      return Task.Run<int>((Func<int>) (() =>
+      return Task.Run(() =>
       {
         try
         {
           lock (locker)
           {
-            if ((object) data == null)
+            if (data == null)
               return 0;
-            return this.database.Delete((object) data);
+            return this.database.Delete(data);
           }
         }
-        catch (SQLiteException ex)
+        catch (SQLiteException)
         {
           return -1;
         }
-      }));
+      });
     }
 
     public Task<int> deleteAllDataAsync(List<T> data)
     {
-      return Task.Run<int>((Func<int>) (() =>
+      return Task.Run(() =>
       {
         try
         {
           lock (locker)
           {
             foreach (T obj in data)
-              this.database.Delete((object) obj);
+              this.database.Delete(obj);
             return 1;
           }
         }
-        catch (SQLiteException ex)
+        catch (SQLiteException)
         {
           return -1;
         }
-      }));
+      });
     }
 
     public Task<int> editDataAsync(T data)
     {
-      return Task.Run<int>((Func<int>) (() =>
+      return Task.Run(() =>
       {
         try
         {
           lock (locker)
-            return this.database.Update((object) data);
+            return this.database.Update(data);
         }
-        catch (SQLiteException ex)
+        catch (SQLiteException)
         {
           return -1;
         }
-      }));
+      });
     }
 
     public List<T> searchFor(Expression<Func<T, bool>> expression)
     {
       try
       {
-        return this.database.Table<T>().Where(expression).ToList<T>();
+        return this.database.Table<T>().Where(expression).ToList();
       }
-      catch (Exception ex)
+      catch (Exception)
       {
-        return (List<T>) null;
+        return null;
       }
     }
 
     public List<T> GetAll()
     {
-      return this.database.Table<T>().ToList<T>();
+      return this.database.Table<T>().ToList();
     }
 
     public void DeleteAll()
     {
-      this.database.Execute("DELETE FROM " + typeof (T).Name, new object[0]);
+      this.database.Execute("DELETE FROM " + typeof (T).Name);
     }
 
     public T GetFirstOrDefault()

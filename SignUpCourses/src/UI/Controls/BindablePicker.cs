@@ -151,7 +151,6 @@ namespace SignUpCourses.UI.Controls
 
             if (newValue != null && picker != null)
             {
-                picker.ItemsAsObject.IndexOf(newValue);
                 picker.SelectedIndex = picker.ItemsAsObject.IndexOf(newValue);
             }
             else

@@ -131,7 +131,7 @@ namespace SignUpCourses.ViewModel.Courses
                 MaterialTypeList = Types;
             }
 
-            catch (Exception ex)
+            catch (Exception)
             {
                 App.DisplayAlert("An Exception");
                 App.HideLoading();
@@ -154,7 +154,7 @@ namespace SignUpCourses.ViewModel.Courses
                 }
                 CategoryList = Categories;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 App.DisplayAlert("An Exception");
                 App.HideLoading();
@@ -169,14 +169,6 @@ namespace SignUpCourses.ViewModel.Courses
             set { RaisePropertyChanged(() => IsSaveEnabled); }
             get
             {
-                if (SelectedCategoryItem != null)
-                {
-                    string CategoryId = SelectedCategoryItem.value;
-                }
-                if (SelectedMaterialTypeItem != null)
-                {
-                    string MaterialTypeId = SelectedMaterialTypeItem.value;
-                }
                 // The title, link and description must be filled, and a category and a material
                 // type picked.
                 return !string.IsNullOrWhiteSpace(CourseTitle) && !string.IsNullOrWhiteSpace(CourseLink) && !string.IsNullOrWhiteSpace(Description)
@@ -194,14 +186,13 @@ namespace SignUpCourses.ViewModel.Courses
                             App.ShowLoading();
                             // int.Parse reads the selected pickers' values, which the save button
                             // requires.
-                            var response = await CourseServiceManager.AddCourse(new CourseModel() {
+                            var result = await CourseServiceManager.AddCourse(new CourseModel() {
                                 Course_Title = CourseTitle,
                                 Course_Link = CourseLink,
                                 Category_ID = int.Parse(SelectedCategoryItem.value),
                                 Material_Type_ID = int.Parse(SelectedMaterialTypeItem.value),                                
                                 Description = Description, Created_On = DateTime.Now, Is_Approved = false                                                                       
                             });
-                            var result = response;
                             App.HideLoading();
                             // Success is recognised only by the exact reply string "Success"; any
                             // other text is shown as the error.

@@ -1,4 +1,3 @@
-using SignUpCourses.Models.Account;
 using SignUpCourses.Models.Courses;
 using SignUpCourses.Models.Pocket;
 using SignUpCourses.ServiceManager;
@@ -151,9 +150,7 @@ namespace SignUpCourses.ViewModel.Courses
                 App.DisplayAlert("No Internet Connection");
                 return;
             }
-            var Model = new PocketModel() { Is_Pocket = true, Course_ID = Course.Course_ID };
-            var response = await PocketServiceManager.AddRemovePocket(new PocketModel() { Course_ID = Model.Course_ID, Is_Pocket = Model.Is_Pocket });            
-            var result = response;            
+            var result = await PocketServiceManager.AddRemovePocket(new PocketModel() { Course_ID = Course.Course_ID, Is_Pocket = true });
             if (result == "Success")
             {
                 App.HideLoading();
@@ -178,8 +175,7 @@ namespace SignUpCourses.ViewModel.Courses
                 App.DisplayAlert("No Internet Connection");
                 return;
             }
-            int user_ID = CurrentUser.Current.User_ID;
-            var CourseList = (await PocketServiceManager.ReadUserPocket());            
+            var CourseList = await PocketServiceManager.ReadUserPocket();
             if (CourseList != null)
             {
                 foreach (PocketModel item in CourseList)

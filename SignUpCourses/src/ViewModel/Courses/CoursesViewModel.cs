@@ -77,7 +77,7 @@ namespace SignUpCourses.ViewModel.Courses
                     }
                     App.HideLoading();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     App.DisplayAlert("An Exception");
                     App.HideLoading();

@@ -37,19 +37,18 @@ namespace SignUpCourses.Views.MenuItems
             MessagingCenter.Send<string, string>("app", "GCM_Play_Service", "Success");
 
             // An earlier menu page's handler is removed first, so each token is sent once.
-            MessagingCenter.Unsubscribe<string, string>((object)"app", "GCM_Play_Service_Token");
-            MessagingCenter.Subscribe<string, string>((object)"app", "GCM_Play_Service_Token",
+            MessagingCenter.Unsubscribe<string, string>("app", "GCM_Play_Service_Token");
+            MessagingCenter.Subscribe<string, string>("app", "GCM_Play_Service_Token",
                 (sender, result) =>
                 {
-                    // The work runs on a pool thread because .Result blocks until the token update
+                    // The work runs on a pool thread because .Wait() blocks until the token update
                     // finishes.
                     Task.Run(()=>
                     {
                         // The message must carry at least two comma-separated values; the first
                         // two are passed to UpdateGCMToken.
-                        string[] resultArray = result.ToString().Split(',');
-                        var updateTokenTask = ServiceManager.AccountServiceManager.UpdateGCMToken(resultArray[0], resultArray[1]).Result;
-                        result = "1";
+                        string[] resultArray = result.Split(',');
+                        ServiceManager.AccountServiceManager.UpdateGCMToken(resultArray[0], resultArray[1]).Wait();
                     });
                 }, null);
 
