@@ -2,6 +2,7 @@ using System;
 using GalaSoft.MvvmLight;
 using Xamarin.Forms;
 using SignUpCourses.Models.Account;
+using SignUpCourses.Enums;
 using Plugin.Connectivity;
 using SignUpCourses.LocalDB.Repositories;
 using SignUpCourses.ServiceManager;
@@ -88,17 +89,17 @@ namespace SignUpCourses.ViewModel
 
                     App.HideLoading();
 
-                    if (accountModel.Status == 3 || accountModel.Status == 2 || accountModel.Status == 4)
+                    if (accountModel.Status == (int)eGeneralStatus.EmailExists || accountModel.Status == (int)eGeneralStatus.UserNameExists || accountModel.Status == (int)eGeneralStatus.PhoneNumberExists)
                     {
-                        if (accountModel.Status == 3)
+                        if (accountModel.Status == (int)eGeneralStatus.EmailExists)
                         {
                             App.ShowError("Email address is exists.");
                         }
-                        else if (accountModel.Status == 2)
+                        else if (accountModel.Status == (int)eGeneralStatus.UserNameExists)
                         {
                             App.ShowError("Username is exists.");
                         }
-                        else if (accountModel.Status == 4)
+                        else if (accountModel.Status == (int)eGeneralStatus.PhoneNumberExists)
                         {
                             App.ShowError("Phone number is exists.");
                         }
@@ -107,7 +108,7 @@ namespace SignUpCourses.ViewModel
                     }
 
                     //Success
-                    if (accountModel.Status == 1)
+                    if (accountModel.Status == (int)eGeneralStatus.Success)
                     {
                         accountRepo.DeleteAll();
                         // Facebook logins are always remembered, whatever the checkbox says.
@@ -155,16 +156,16 @@ namespace SignUpCourses.ViewModel
                          var accountModel = await AccountServiceManager.Login(loginModel);
                          App.HideLoading();
 
-                         // Statuses 6 and 7 both get the same message, so the user is not told
-                         // whether the username or the password was wrong.
-                         if (accountModel.Status == 6 || accountModel.Status == 7)
+                         // IncorrectPassword and UserNotExists get the same message, so the user is
+                         // not told whether the username or the password was wrong.
+                         if (accountModel.Status == (int)eGeneralStatus.IncorrectPassword || accountModel.Status == (int)eGeneralStatus.UserNotExists)
                          {
                              App.DisplayAlert("Username or password is incorrect.");
                              return;
                          }
 
                          //Success
-                         if (accountModel.Status == 1)
+                         if (accountModel.Status == (int)eGeneralStatus.Success)
                          {
                              // Clears the single stored account before saving the one that just
                              // logged in.

@@ -2,6 +2,7 @@ using System;
 using GalaSoft.MvvmLight;
 using Xamarin.Forms;
 using SignUpCourses.Models.Account;
+using SignUpCourses.Enums;
 using System.Collections.ObjectModel;
 using Plugin.Connectivity;
 using SignUpCourses.Views.MenuItems;
@@ -126,19 +127,20 @@ namespace SignUpCourses.ViewModel
 
                          App.HideLoading();
 
-                         // Statuses 2, 3 and 4 each report a clash with an existing username,
-                         // email or phone number, and stop before anything is stored.
-                         if (accountModel.Status == 3 || accountModel.Status == 2 || accountModel.Status == 4)
+                         // UserNameExists, EmailExists and PhoneNumberExists each report a clash with
+                         // an existing username, email or phone number, and stop before anything is
+                         // stored.
+                         if (accountModel.Status == (int)eGeneralStatus.EmailExists || accountModel.Status == (int)eGeneralStatus.UserNameExists || accountModel.Status == (int)eGeneralStatus.PhoneNumberExists)
                          {
-                             if (accountModel.Status == 3)
+                             if (accountModel.Status == (int)eGeneralStatus.EmailExists)
                              {
                                  App.DisplayAlert("Email address is exists.");
                              }
-                             else if (accountModel.Status == 2)
+                             else if (accountModel.Status == (int)eGeneralStatus.UserNameExists)
                              {
                                  App.DisplayAlert("Username is exists.");
                              }
-                             else if (accountModel.Status == 4)
+                             else if (accountModel.Status == (int)eGeneralStatus.PhoneNumberExists)
                              {
                                  App.DisplayAlert("Phone number is exists.");
                              }
@@ -147,7 +149,7 @@ namespace SignUpCourses.ViewModel
                          }
 
                          //Success
-                         if (accountModel.Status == 1)
+                         if (accountModel.Status == (int)eGeneralStatus.Success)
                          {
                              // Local storage keeps a single account, so old rows are cleared
                              // before the new one is written.
