@@ -13,9 +13,9 @@ namespace SignUpCourses.ServiceManager
     {
         public static async Task<List<PocketModel>> ReadUserPocket()
         {
-            var lstConnections = await PocketService.ReadUserPocket();
+            var lstPocket = await PocketService.ReadUserPocket();
 
-            return lstConnections;
+            return lstPocket;
         }
 
         public static async Task<string> AddRemovePocket(PocketModel Pocket)

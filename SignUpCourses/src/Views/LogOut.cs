@@ -11,8 +11,8 @@ namespace SignUpCourses.Views
 			// Sender "logout" and message key must match the subscriber's Subscribe call exactly,
 			// or nothing stops.
 			MessagingCenter.Send<string, string>("logout", "GCM_Play_Service_STOP", "Success");
-			AccountRepository sql = new AccountRepository();
-			sql.DeleteAll();
+			AccountRepository accountRepo = new AccountRepository();
+			accountRepo.DeleteAll();
 			// Replacing MainPage discards this page's navigation stack, so Back cannot return
 			// here.
 			Application.Current.MainPage = new LoginPage();

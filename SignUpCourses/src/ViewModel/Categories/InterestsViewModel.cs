@@ -48,7 +48,7 @@ namespace SignUpCourses.ViewModel.Categories
 
         public InterestsViewModel()
         {
-            LoadCategories();
+            LoadInterests();
 
         }
 
@@ -56,7 +56,7 @@ namespace SignUpCourses.ViewModel.Categories
         /// When offline, this only shows an alert and never shows the loading indicator. When
         /// online, the loading indicator is hidden on both success and exception.
         /// </summary>
-        async Task LoadCategories()
+        async Task LoadInterests()
         {
 
             if (IsConnected)
@@ -95,7 +95,7 @@ namespace SignUpCourses.ViewModel.Categories
                 return new Command(async () =>
                 {
                     IsRefreshing = true;
-                    await LoadCategories();
+                    await LoadInterests();
                     IsRefreshing = false;
                 });
             }
@@ -107,13 +107,13 @@ namespace SignUpCourses.ViewModel.Categories
             {
                 return new Command(item =>
                 {
-                    NavigateToSelectedCategory(item);
+                    ToggleInterest(item);
                 });
 
             }
         }
 
-        async void NavigateToSelectedCategory(object item)
+        async void ToggleInterest(object item)
         {
 
             if (!CrossConnectivity.Current.IsConnected)
